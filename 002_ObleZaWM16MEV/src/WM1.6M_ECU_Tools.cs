@@ -25,6 +25,13 @@ namespace ObleZa.WM16MEV
 
   internal class SerialComms
   {
+    /// <summary>
+    /// Bit numbers of the ECU flags byte (request 0x29).
+    /// </summary>
+    internal enum ecu_flags_3
+    {
+      SupportsHSDL = 7
+    }
     #region "Handlers"
     internal delegate void Sending(bool value);
     internal event Sending OnSendData;

@@ -13,6 +13,7 @@ using MitaTix;
 
   public partial class WM16MEV : Form
     {
+        private System.ComponentModel.IContainer components = null;
 
 
 
@@ -810,7 +811,7 @@ using MitaTix;
             chartPen7.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             chartPen7.Width = 1F;
             this.pcBatteryVoltage.PerfChartStyle.VerticalGridPen = chartPen7;
-            this.pcBatteryVoltage.ScaleMode = MitaTix.ScaleMode.Auto;
+            this.pcBatteryVoltage.ScaleMode = MitaTix.ScaleMode.Relative;
             this.pcBatteryVoltage.Scaling = new decimal(new int[] {
             0,
             0,
@@ -820,7 +821,7 @@ using MitaTix;
             this.pcBatteryVoltage.TabIndex = 6;
             this.pcBatteryVoltage.Tag = "Battery Voltage";
             this.pcBatteryVoltage.TimerInterval = cdt_transmit_delay;
-            this.pcBatteryVoltage.TimerMode = MitaTix.TimerMode.Log;
+            this.pcBatteryVoltage.TimerMode = MitaTix.TimerMode.Simple;
             this.toolTip1.SetToolTip(this.pcBatteryVoltage, "Battery voltage log");
             this.pcBatteryVoltage.MouseEnter += new System.EventHandler(this.PCsMouseEnter);
             // 
@@ -886,7 +887,7 @@ using MitaTix;
             chartPen14.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             chartPen14.Width = 1F;
             this.pcAirTemp.PerfChartStyle.VerticalGridPen = chartPen14;
-            this.pcAirTemp.ScaleMode = MitaTix.ScaleMode.Auto;
+            this.pcAirTemp.ScaleMode = MitaTix.ScaleMode.Relative;
             this.pcAirTemp.Scaling = new decimal(new int[] {
             0,
             0,
@@ -896,7 +897,7 @@ using MitaTix;
             this.pcAirTemp.TabIndex = 6;
             this.pcAirTemp.Tag = "Air Temp";
             this.pcAirTemp.TimerInterval = cdt_transmit_delay;
-            this.pcAirTemp.TimerMode = MitaTix.TimerMode.Log;
+            this.pcAirTemp.TimerMode = MitaTix.TimerMode.Simple;
             this.toolTip1.SetToolTip(this.pcAirTemp, "Air temp log");
             this.pcAirTemp.MouseEnter += new System.EventHandler(this.PCsMouseEnter);
             // 
@@ -983,7 +984,7 @@ using MitaTix;
             chartPen21.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             chartPen21.Width = 1F;
             this.pcWaterTemp.PerfChartStyle.VerticalGridPen = chartPen21;
-            this.pcWaterTemp.ScaleMode = MitaTix.ScaleMode.Auto;
+            this.pcWaterTemp.ScaleMode = MitaTix.ScaleMode.Relative;
             this.pcWaterTemp.Scaling = new decimal(new int[] {
             0,
             0,
@@ -993,7 +994,7 @@ using MitaTix;
             this.pcWaterTemp.TabIndex = 6;
             this.pcWaterTemp.Tag = "Water Temp";
             this.pcWaterTemp.TimerInterval = cdt_transmit_delay;
-            this.pcWaterTemp.TimerMode = MitaTix.TimerMode.Log;
+            this.pcWaterTemp.TimerMode = MitaTix.TimerMode.Simple;
             this.toolTip1.SetToolTip(this.pcWaterTemp, "Water temp log");
             this.pcWaterTemp.MouseEnter += new System.EventHandler(this.PCsMouseEnter);
             // 
@@ -1059,7 +1060,7 @@ using MitaTix;
             chartPen28.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             chartPen28.Width = 1F;
             this.pcMAP.PerfChartStyle.VerticalGridPen = chartPen28;
-            this.pcMAP.ScaleMode = MitaTix.ScaleMode.Auto;
+            this.pcMAP.ScaleMode = MitaTix.ScaleMode.Relative;
             this.pcMAP.Scaling = new decimal(new int[] {
             0,
             0,
@@ -1069,7 +1070,7 @@ using MitaTix;
             this.pcMAP.TabIndex = 6;
             this.pcMAP.Tag = "Baro press";
             this.pcMAP.TimerInterval = cdt_transmit_delay;
-            this.pcMAP.TimerMode = MitaTix.TimerMode.Log;
+            this.pcMAP.TimerMode = MitaTix.TimerMode.Simple;
             this.toolTip1.SetToolTip(this.pcMAP, "Barometric pressure log");
             this.pcMAP.MouseEnter += new System.EventHandler(this.PCsMouseEnter);
             // 
@@ -1177,7 +1178,7 @@ using MitaTix;
             chartPen35.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             chartPen35.Width = 1F;
             this.pcThrottleAngle.PerfChartStyle.VerticalGridPen = chartPen35;
-            this.pcThrottleAngle.ScaleMode = MitaTix.ScaleMode.Auto;
+            this.pcThrottleAngle.ScaleMode = MitaTix.ScaleMode.Relative;
             this.pcThrottleAngle.Scaling = new decimal(new int[] {
             0,
             0,
@@ -1187,7 +1188,7 @@ using MitaTix;
             this.pcThrottleAngle.TabIndex = 6;
             this.pcThrottleAngle.Tag = "Throttle Angle";
             this.pcThrottleAngle.TimerInterval = cdt_transmit_delay;
-            this.pcThrottleAngle.TimerMode = MitaTix.TimerMode.Log;
+            this.pcThrottleAngle.TimerMode = MitaTix.TimerMode.Simple;
             this.toolTip1.SetToolTip(this.pcThrottleAngle, "Throttle angle log");
             this.pcThrottleAngle.MouseEnter += new System.EventHandler(this.PCsMouseEnter);
             // 
@@ -1253,7 +1254,7 @@ using MitaTix;
             chartPen42.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             chartPen42.Width = 1F;
             this.pcRPM.PerfChartStyle.VerticalGridPen = chartPen42;
-            this.pcRPM.ScaleMode = MitaTix.ScaleMode.Auto;
+            this.pcRPM.ScaleMode = MitaTix.ScaleMode.Relative;
             this.pcRPM.Scaling = new decimal(new int[] {
             0,
             0,
@@ -1263,7 +1264,7 @@ using MitaTix;
             this.pcRPM.TabIndex = 6;
             this.pcRPM.Tag = "RPM";
             this.pcRPM.TimerInterval = cdt_transmit_delay;
-            this.pcRPM.TimerMode = MitaTix.TimerMode.Log;
+            this.pcRPM.TimerMode = MitaTix.TimerMode.Simple;
             this.toolTip1.SetToolTip(this.pcRPM, "RPM log");
             this.pcRPM.MouseEnter += new System.EventHandler(this.PCsMouseEnter);
             // 
@@ -1350,7 +1351,7 @@ using MitaTix;
             chartPen49.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             chartPen49.Width = 1F;
             this.pcHorizontalInjectorDuration.PerfChartStyle.VerticalGridPen = chartPen49;
-            this.pcHorizontalInjectorDuration.ScaleMode = MitaTix.ScaleMode.Auto;
+            this.pcHorizontalInjectorDuration.ScaleMode = MitaTix.ScaleMode.Relative;
             this.pcHorizontalInjectorDuration.Scaling = new decimal(new int[] {
             0,
             0,
@@ -1360,7 +1361,7 @@ using MitaTix;
             this.pcHorizontalInjectorDuration.TabIndex = 6;
             this.pcHorizontalInjectorDuration.Tag = "Horizontal Injector Duration";
             this.pcHorizontalInjectorDuration.TimerInterval = cdt_transmit_delay;
-            this.pcHorizontalInjectorDuration.TimerMode = MitaTix.TimerMode.Log;
+            this.pcHorizontalInjectorDuration.TimerMode = MitaTix.TimerMode.Simple;
             this.toolTip1.SetToolTip(this.pcHorizontalInjectorDuration, "Horizontal Injector duration log");
             this.pcHorizontalInjectorDuration.MouseEnter += new System.EventHandler(this.PCsMouseEnter);
             // 
@@ -1426,7 +1427,7 @@ using MitaTix;
             chartPen56.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             chartPen56.Width = 1F;
             this.pcIgnitionAdvance.PerfChartStyle.VerticalGridPen = chartPen56;
-            this.pcIgnitionAdvance.ScaleMode = MitaTix.ScaleMode.Auto;
+            this.pcIgnitionAdvance.ScaleMode = MitaTix.ScaleMode.Relative;
             this.pcIgnitionAdvance.Scaling = new decimal(new int[] {
             0,
             0,
@@ -1436,7 +1437,7 @@ using MitaTix;
             this.pcIgnitionAdvance.TabIndex = 6;
             this.pcIgnitionAdvance.Tag = "Ignition Advance";
             this.pcIgnitionAdvance.TimerInterval = cdt_transmit_delay;
-            this.pcIgnitionAdvance.TimerMode = MitaTix.TimerMode.Log;
+            this.pcIgnitionAdvance.TimerMode = MitaTix.TimerMode.Simple;
             this.toolTip1.SetToolTip(this.pcIgnitionAdvance, "Ignition advance log");
             this.pcIgnitionAdvance.MouseEnter += new System.EventHandler(this.PCsMouseEnter);
             // 

@@ -9,7 +9,6 @@ using System.Security.AccessControl;
 using System.Collections.Generic;
 
 using MitaTix;
-using WeberMarelliECUCommon;
 
 namespace ObleZa.WM16MEV
 {

@@ -272,13 +272,13 @@ namespace ObleZa.WM16MEV {
             // IndexOf -1 and the indexer throws.
             CheckBox cb = pccbs[perfcharts.IndexOf(pc)];
             string ov = cb.Checked.ToString();
-            TimerMode tm = TimerMode.DoNotRun;
+            TimerMode tm = TimerMode.Disabled;
             // Run only when polling enabled, ECU initialized and checkbox is checked
             if(!master_poll_enable || serial_comms.ECU_Initialized != DialogResult.Yes || cb.Checked == false) {
                 /* Not polling or ECU not initialized or checkbox unchecked 
-                   so timer mode is DoNotRun */
-                tm = TimerMode.DoNotRun;
-            } else { tm = TimerMode.ActiveRun; }
+                   so timer mode is Disabled */
+                tm = TimerMode.Disabled;
+            } else { tm = TimerMode.Simple; }
 
             bool graphrunstatus = false;
             if(cb == cbAirTemp) {

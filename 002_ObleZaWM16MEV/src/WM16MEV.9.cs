@@ -30,7 +30,7 @@ namespace ObleZa.WM16MEV
 			// The settings file takes the executable's name with its extension replaced by ".cfg"
 			// and sits in the startup folder. For "tool.exe" in C:\apps, that gives
 			// C:\apps\tool.cfg. The last '.' is used, so "my.tool.exe" becomes "my.tool.cfg".
-			string[] ExecNameSplitString = ExecName.Split('\\');
+			string[] ExecNameSplitString = ExecName.Split('\\', '/');
 			string ExecNameString = ExecNameSplitString[ExecNameSplitString.Length - 1];
 			ExecNameString = ExecNameString.Remove(ExecNameString.LastIndexOf('.'));
 			ExecNameString += ".cfg";
@@ -58,7 +58,7 @@ namespace ObleZa.WM16MEV
 				}
 				sr = new StreamReader(cfgfile);
 				string cfgfiletextfullstring = sr.ReadToEnd();
-				char[] charspli = new char[] { '\r' };
+				char[] charspli = new char[] { '\r', '\n' };
 				string[] cfgfilesplit = cfgfiletextfullstring.Split(charspli);
 				foreach (string line in cfgfilesplit)
 				{
@@ -76,10 +76,8 @@ namespace ObleZa.WM16MEV
 					// Keeps the window responsive while long files are parsed on the UI thread.
 					// Note that this lets other UI events run in the middle of this method.
 					Application.DoEvents();
-					// Splitting on '\r' alone leaves the '\n' of a CRLF pair at the start of the
-					// next line, so the Trim here is what removes it before the blank and prefix
-					// tests run. Lines saved with only '\n' endings are never split and arrive as
-					// one long string.
+					// The file is split at '\r' and '\n', so a CRLF pair leaves an empty line
+					// between the two that the blank test below drops.
 					cfgfiletext[lpcnt] = cfgfiletext[lpcnt].Trim();
 					if ((cfgfiletext[lpcnt] == "") || (cfgfiletext[lpcnt].StartsWith(";")))
 					{
@@ -230,7 +228,7 @@ namespace ObleZa.WM16MEV
 			}
 			if (!cfgfileentries.ContainsKey(ccfgbatteryvoltagetimermode))
 			{
-				cfgfileentries[ccfgbatteryvoltagetimermode] = new List<string>() { Convert.ToInt32(TimerMode.MultiMediaTimer).ToString() };
+				cfgfileentries[ccfgbatteryvoltagetimermode] = new List<string>() { Convert.ToInt32(TimerMode.Simple).ToString() };
 			}
 			if (!cfgfileentries.ContainsKey(ccfgbatteryvoltagegraphspacing))
 			{
@@ -276,7 +274,7 @@ namespace ObleZa.WM16MEV
 			}
 			if (!cfgfileentries.ContainsKey(ccfgairtemptimermode))
 			{
-				cfgfileentries[ccfgairtemptimermode] = new List<string>() { Convert.ToInt32(TimerMode.MultiMediaTimer).ToString() };
+				cfgfileentries[ccfgairtemptimermode] = new List<string>() { Convert.ToInt32(TimerMode.Simple).ToString() };
 			}
 			if (!cfgfileentries.ContainsKey(ccfgairtempgraphspacing))
 			{
@@ -321,7 +319,7 @@ namespace ObleZa.WM16MEV
 			}
 			if (!cfgfileentries.ContainsKey(ccfgwatertemptimermode))
 			{
-				cfgfileentries[ccfgwatertemptimermode] = new List<string>() { Convert.ToInt32(TimerMode.MultiMediaTimer).ToString() };
+				cfgfileentries[ccfgwatertemptimermode] = new List<string>() { Convert.ToInt32(TimerMode.Simple).ToString() };
 			}
 			if (!cfgfileentries.ContainsKey(ccfgwatertempgraphspacing))
 			{
@@ -367,7 +365,7 @@ namespace ObleZa.WM16MEV
 			}
 			if (!cfgfileentries.ContainsKey(ccfgMAPtimermode))
 			{
-				cfgfileentries[ccfgMAPtimermode] = new List<string>() { Convert.ToInt32(TimerMode.MultiMediaTimer).ToString() };
+				cfgfileentries[ccfgMAPtimermode] = new List<string>() { Convert.ToInt32(TimerMode.Simple).ToString() };
 			}
 			if (!cfgfileentries.ContainsKey(ccfgMAPgraphspacing))
 			{
@@ -412,7 +410,7 @@ namespace ObleZa.WM16MEV
 			}
 			if (!cfgfileentries.ContainsKey(ccfgthrottleangletimermode))
 			{
-				cfgfileentries[ccfgthrottleangletimermode] = new List<string>() { Convert.ToInt32(TimerMode.MultiMediaTimer).ToString() };
+				cfgfileentries[ccfgthrottleangletimermode] = new List<string>() { Convert.ToInt32(TimerMode.Simple).ToString() };
 			}
 			if (!cfgfileentries.ContainsKey(ccfgthrottleanglegraphspacing))
 			{
@@ -457,7 +455,7 @@ namespace ObleZa.WM16MEV
 			}
 			if (!cfgfileentries.ContainsKey(ccfgRPMtimermode))
 			{
-				cfgfileentries[ccfgRPMtimermode] = new List<string>() { Convert.ToInt32(TimerMode.MultiMediaTimer).ToString() };
+				cfgfileentries[ccfgRPMtimermode] = new List<string>() { Convert.ToInt32(TimerMode.Simple).ToString() };
 			}
 			if (!cfgfileentries.ContainsKey(ccfgRPMgraphspacing))
 			{
@@ -502,7 +500,7 @@ namespace ObleZa.WM16MEV
 			}
 			if (!cfgfileentries.ContainsKey(ccfginjectordurationtimermode))
 			{
-				cfgfileentries[ccfginjectordurationtimermode] = new List<string>() { Convert.ToInt32(TimerMode.MultiMediaTimer).ToString() };
+				cfgfileentries[ccfginjectordurationtimermode] = new List<string>() { Convert.ToInt32(TimerMode.Simple).ToString() };
 			}
 			if (!cfgfileentries.ContainsKey(ccfginjectordurationgraphspacing))
 			{
@@ -547,7 +545,7 @@ namespace ObleZa.WM16MEV
 			}
 			if (!cfgfileentries.ContainsKey(ccfgignitionadvancetimermode))
 			{
-				cfgfileentries[ccfgignitionadvancetimermode] = new List<string>() { Convert.ToInt32(TimerMode.MultiMediaTimer).ToString() };
+				cfgfileentries[ccfgignitionadvancetimermode] = new List<string>() { Convert.ToInt32(TimerMode.Simple).ToString() };
 			}
 			if (!cfgfileentries.ContainsKey(ccfgignitionadvancegraphspacing))
 			{

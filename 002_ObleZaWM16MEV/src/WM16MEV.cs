@@ -205,7 +205,7 @@ namespace ObleZa.WM16MEV
 		private const Int32 capp_width = 1027;
 		private const Int32 capp_height = 763;
 
-		private const MitaTix.TimerMode cdefaulttimermode = MitaTix.TimerMode.Stopwatch;
+		private const MitaTix.TimerMode cdefaulttimermode = MitaTix.TimerMode.Simple;
 		private const Int32 cdefault_graph_spacing = 8;
 		/// <summary>
 		/// Each graph keeps at most this many points by default.
