@@ -46,7 +46,7 @@ namespace ObleZa.WM16MEV
                     fileline = ReadALine(sr, true, true, true, comment);
 
                     if (fileline == null)
-                        return null;
+                        break;
 
                     // Index greater than zero skips lines that start with '=', which have no key.
                     if (fileline.IndexOf('=') > 0)
@@ -114,7 +114,7 @@ namespace ObleZa.WM16MEV
                     fileline = ReadALine(sr, true, true, true, comment);
 
                     if (fileline == null)
-                        return null;
+                        break;
 
                     if (fileline.IndexOf('=') > 0)
                     {
@@ -189,7 +189,7 @@ namespace ObleZa.WM16MEV
                     fileline = ReadALine(sr, true, true, true, comment);
 
                     if (fileline == null)
-                        return null;
+                        break;
 
                     if (fileline.IndexOf('=') > 0)
                     {
@@ -218,16 +218,14 @@ namespace ObleZa.WM16MEV
                                         {
                                             while (sr.Peek() >= 0)
                                             {
-                                                // Here the null from end of file is not checked, but
-                                                // the loop only runs while Peek reports data, and
-                                                // ReadALine can still return null when only comments
-                                                // or blanks remain.
+                                                // ReadALine returns null when only comments or blanks
+                                                // remain, which ends the list as a following entry does.
                                                 fileline = ReadALine(sr, true, true, true, comment);
 
                                                 // A following line with '=', '[' or ']' means the
                                                 // closing brace is missing; what was gathered so far
                                                 // is returned and that line is consumed.
-                                                if (fileline.Contains("=") || fileline.Contains("[") || fileline.Contains("]"))
+                                                if (fileline == null || fileline.Contains("=") || fileline.Contains("[") || fileline.Contains("]"))
                                                 {
                                                     retvalue = adrline;
                                                     break;
@@ -318,12 +316,12 @@ namespace ObleZa.WM16MEV
                     fileline = ReadALine(sr, true, true, true, comment);
 
                     if (fileline == null)
-                        return null;
+                        break;
 
                     // The end header is checked before the key, so a key line that also starts
                     // with the end header text ends the search with null.
                     if (fileline.StartsWith(endheader))
-                        return null;
+                        break;
 
                     if (fileline.IndexOf('=') > 0)
                     {
@@ -572,7 +570,7 @@ namespace ObleZa.WM16MEV
                                                 {
                                                     fileline = ReadALine(sr, true, true, true, comment);
 
-                                                    if (fileline.Contains("=") || fileline.Contains("[") || fileline.Contains("]"))
+                                                    if (fileline == null || fileline.Contains("=") || fileline.Contains("[") || fileline.Contains("]"))
                                                     {
                                                         retvalue = adrline;
                                                         break;
@@ -769,7 +767,7 @@ namespace ObleZa.WM16MEV
                                                 {
                                                     fileline = ReadALine(sr, true, true, true, comment);
 
-                                                    if (fileline.Contains("=") || fileline.Contains("[") || fileline.Contains("]"))
+                                                    if (fileline == null || fileline.Contains("=") || fileline.Contains("[") || fileline.Contains("]"))
                                                     {
                                                         retvalue = adrline;
                                                         break;
@@ -1180,7 +1178,7 @@ namespace ObleZa.WM16MEV
         public static List<string> GetHeaderContents(StreamReader file, string endheader, string comment)
         {
             List<string> retvalue = new List<string>();
-            bool headerread = false;
+            bool headerread = endheader == "";
             string fileline = null;
 
             while (file.Peek() >= 0)
@@ -1248,7 +1246,7 @@ namespace ObleZa.WM16MEV
                     // next line on.
                     if (FindHeaderRecursive(streamReader, startheader, comment))
                     {
-                        bool endheaderfound = false;
+                        bool endheaderfound = endheader == "";
                         string fileline = null;
 
                         while (streamReader.Peek() >= 0)
@@ -1269,9 +1267,8 @@ namespace ObleZa.WM16MEV
                             }
                             else
                             {
-                                // End of file without an end header clears the result below, so
-                                // the final section is lost unless the end header is empty and a
-                                // '[' follows.
+                                // End of file before a named end header clears the result below;
+                                // with an empty end header the section runs to end of file.
                                 break;
                             }
                             if (streamReader.EndOfStream)
@@ -1509,8 +1506,8 @@ namespace ObleZa.WM16MEV
                         if (tmpline.Length == 2)
                         {
                             // Only the run of entries after the start entry up to the first blank
-                            // line or end of file is open to replacement; later entries with the
-                            // same keys stay as they are.
+                            // line, header or end of file is open to replacement; later entries
+                            // with the same keys stay as they are.
                             if (tmpline[0].Trim() == startparameter.Trim() && tmpline[1].Trim() == startparametervalue.Trim())
                             {
                                 headerfound = true;
@@ -1521,16 +1518,16 @@ namespace ObleZa.WM16MEV
                                     // inside the block are removed from the file on rewrite.
                                     fileline = ReadALine(sr, true, false, true, comment);
 
-                                    if (fileline == null || fileline == "")
+                                    if (fileline == null || fileline == "" || fileline.StartsWith("["))
                                     {
-                                        // The blank line that closes the block is kept so the
-                                        // block separation survives.
-                                        oldcontents.Add("");
+                                        // The blank line or header that closes the block is kept
+                                        // so the block separation survives.
+                                        oldcontents.Add(fileline ?? "");
                                         break;
                                     }
 
-                                    // Non-entry lines inside the block, such as a following
-                                    // header, are dropped from the output.
+                                    // Non-entry lines inside the block, such as the rest of a
+                                    // braced list, are kept as they are.
                                     if (fileline.IndexOf('=') > 0)
                                     {
                                         tmpline = fileline.Split('=');
@@ -1552,6 +1549,8 @@ namespace ObleZa.WM16MEV
                                             oldcontents.Add(fileline);
                                         }
                                     }
+                                    else
+                                        oldcontents.Add(fileline);
                                     if (sr.EndOfStream)
                                         break;
                                 }
@@ -1651,13 +1650,13 @@ namespace ObleZa.WM16MEV
                         oldcontents.Add(fileline);
                         while (sr.Peek() >= 0)
                         {
-                            // As with the start-entry version, comments and lines without '='
-                            // inside the section are not written back.
+                            // As with the start-entry version, comments inside the section are
+                            // not written back, and a blank line or the next header ends it.
                             fileline = ReadALine(sr, true, false, true, comment);
 
-                            if (fileline == null || fileline == "")
+                            if (fileline == null || fileline == "" || fileline.StartsWith("["))
                             {
-                                oldcontents.Add("");
+                                oldcontents.Add(fileline ?? "");
                                 break;
                             }
 
@@ -1682,6 +1681,8 @@ namespace ObleZa.WM16MEV
                                     oldcontents.Add(fileline);
                                 }
                             }
+                            else
+                                oldcontents.Add(fileline);
                             if (sr.EndOfStream)
                                 break;
                         }

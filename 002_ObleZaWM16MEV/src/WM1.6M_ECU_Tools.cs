@@ -245,7 +245,7 @@ namespace ObleZa.WM16MEV
       // wakeup frame.
       serial_port.DtrEnable = true;
       serial_port.RtsEnable = true;
-      Application.DoEvents();
+      Thread.Sleep(1);
 
       if (ShowMessage == null)
         Trace.WriteLine("Waiting for ECU wakeup...");
@@ -260,6 +260,8 @@ namespace ObleZa.WM16MEV
       // This loop ends only when ECUWakeUp sets iso_code or Abort is called; there is no timeout.
       // Reset must be called before this loop, because an abort flag left set makes it return at
       // once.
+      // Init runs on the background worker: under Mono, pumping messages there takes the UI
+      // thread's display events and can hang it, so this thread only sleeps while it waits.
       while (iso_code == null)
       {
         if (abort)
@@ -268,7 +270,7 @@ namespace ObleZa.WM16MEV
           abort = false;
           return false;
         }
-        Application.DoEvents();
+        Thread.Sleep(1);
       }
       serial_port.DataReceived -= new SerialDataReceivedEventHandler(ECUWakeUp);
       Trace.WriteLine("SerialComms.Init: ISO code received");

@@ -17,8 +17,8 @@ namespace ObleZa.WM16MEV
 				// The polling thread reads the trims and clears this flag. The loop pumps UI
 				// messages until that happens. Because there is no timeout, the loop waits forever
 				// if the flag is never cleared.
-				this.get_tdwglobaltrims = true;
-				while (this.get_tdwglobaltrims) System.Windows.Forms.Application.DoEvents();
+				this.get_tdwdisabletrims = true;
+				while (this.get_tdwdisabletrims) System.Windows.Forms.Application.DoEvents();
 				
 				string s = "RALSADEX disable trims:\r\n\r\n";
 				// The indices follow the order in which the trim flags are stored in
@@ -609,6 +609,23 @@ namespace ObleZa.WM16MEV
 				this.pcHorizontalInjectorDuration.TimerTickGetValueForChart -= new MitaTix.PerfChart.GetValue(this.UpdateInjectorDurationPC);
 				this.pcIgnitionAdvance.TimerTickGetValueForChart -= new MitaTix.PerfChart.GetValue(this.UpdateIgnitionAdvancePC);
 				
+				// The polling thread is told to stop through abort_poll_ecu_data and is also
+				// aborted. The wait pumps messages so this method does not block the UI while the
+				// thread ends.
+				if (this.poll_ecu_data != null)
+				{
+					this.abort_poll_ecu_data = true;
+					this.poll_ecu_data.Abort();
+					while (poll_ecu_data.IsAlive) Application.DoEvents();
+					this.poll_ecu_data = null;
+				}
+				if (this.update_values != null)
+				{
+					this.update_values.Abort();
+					while (update_values.IsAlive) Application.DoEvents();
+					this.update_values = null;
+				}
+
 				tsslIsoCode.Text = ciso_code;
 				tsslECUInitialized.Text = cecu_initialized + "No";
 				tsslRepairCode.Text = crepair_code;
@@ -641,22 +658,6 @@ namespace ObleZa.WM16MEV
 					DisplayDialog("", false);
 				}
 				
-				// The polling thread is told to stop through abort_poll_ecu_data and is also
-				// aborted. The wait pumps messages so this method does not block the UI while the
-				// thread ends.
-				if (this.poll_ecu_data != null)
-				{
-					this.abort_poll_ecu_data = true;
-					this.poll_ecu_data.Abort();
-					while (poll_ecu_data.IsAlive) Application.DoEvents();
-					this.poll_ecu_data = null;
-				}
-				if (this.update_values != null)
-				{
-					this.update_values.Abort();
-					while (update_values.IsAlive) Application.DoEvents();
-					this.update_values = null;
-				}
 				if (this.dt_termination_listener != null)
 				{
 					this.dt_termination_listener.Abort();

@@ -91,9 +91,9 @@ namespace ObleZa.WM16MEV
 
 			// Only this exact 11-character code, trailing space included, turns on the flag read.
 			// Any other unit keeps all flags false and skips every optional RALSADEX read.
-			if (repair_code_string == "RALSADEX_UM999X ") {
+			if (repair_code_string == "RAL_UM999X ") {
 				masterecu = true;
-				Trace.WriteLine("Repair code of RALSADEX_UM999X found!");
+				Trace.WriteLine("Repair code of RAL_UM999X found!");
 			}
 
 			ecuflags = new BitArray(8, false);

@@ -1058,6 +1058,9 @@ namespace ObleZa.WM16MEV
 
     private void DisplayMessage(string message, bool addtostatus, bool addtrace)
     {
+      // Under Mono, scrolling the status box from another thread can hang the display connection,
+      // so messages from the serial and polling threads are handed to the UI thread.
+      if (InvokeRequired) { BeginInvoke(new SerialComms.Message(DisplayMessage), message, addtostatus, addtrace); return; }
       if (addtostatus)
       {
         rtbStatus.AppendText(message + "\r\n");
