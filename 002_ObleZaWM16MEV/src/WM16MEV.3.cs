@@ -625,6 +625,9 @@ namespace ObleZa.WM16MEV
 					while (update_values.IsAlive) Application.DoEvents();
 					this.update_values = null;
 				}
+				// Lets the values and poll time the two threads handed to this thread last be shown
+				// now, before they are cleared.
+				Application.DoEvents();
 
 				tsslIsoCode.Text = ciso_code;
 				tsslECUInitialized.Text = cecu_initialized + "No";

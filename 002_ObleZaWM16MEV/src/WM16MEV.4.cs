@@ -636,14 +636,16 @@ namespace ObleZa.WM16MEV
 								}
 							}
 						}
+						// Set on the UI thread, as UpdateValues sets the values (under Mono a cross-thread set
+						// corrupts memory).
 						if (master_poll_enable && !dump_EEPROM && !send_byte) {
 							// Shows the time per loop pass in milliseconds, but only during normal
 							// polling.
 							float elapsed_time_in_sec = hpt_poll_ecu_data.Timer(HighPrecisionTimer.HPT.GetElapsedTime);
-							tbPollECU.Text = (elapsed_time_in_sec * 1000.0f).ToString("F2") + "ms";
+							Invoke((MethodInvoker)delegate { tbPollECU.Text = (elapsed_time_in_sec * 1000.0f).ToString("F2") + "ms"; });
 						}
 						else {
-							tbPollECU.Text = "DISABLED";
+							Invoke((MethodInvoker)delegate { tbPollECU.Text = "DISABLED"; });
 						}
 					}
 					catch (Exception e) {

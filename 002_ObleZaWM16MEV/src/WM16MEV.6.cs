@@ -806,6 +806,10 @@ namespace ObleZa.WM16MEV
         try
         {
           if (master_poll_enable)
+            // Each pass runs on the UI thread, as each cross-thread Text set does on Windows: under
+            // Mono a text box set from this thread measures its text beside the UI thread's painting
+            // and corrupts memory.
+            Invoke((MethodInvoker)delegate
           {
             // The flag is checked again before every box, so that clearing it partway through a
             // pass stops the remaining writes in that same pass.
@@ -838,7 +842,9 @@ namespace ObleZa.WM16MEV
               tbHorizontalInjectionTiming.Text = horizontalinjectiontiming.ToString("X2");
 						if (master_poll_enable)
 							tbVerticalInjectorDuration.Text = vertical_injector_duration.ToString("F2") + "ms";
-          }
+          });
+          // A short pause between passes leaves the UI thread time for its own work.
+          System.Threading.Thread.Sleep(5);
         }
         catch (Exception ex)
         {
