@@ -39,6 +39,9 @@ namespace WM16MEV.Tests
             ui.Start();
             Assert(WaitFor(() => f != null && f.IsHandleCreated), "the main window did not start");
             form = f;
+            // Mono posts every WindowsFormsSynchronizationContext call (the connect worker's end) to
+            // one control, made on the first thread that made a control: make it the program's.
+            typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, f);
             Answer(DialogResult.OK);
             Assert(shown.WaitOne(10000), "the main window was not shown");
         }
