@@ -1,4 +1,4 @@
-// Stand-in for the Weber-Marelli 1.6M ECU at the other end of the serial line, reached through the
+// Stand-in for the WM1.6M ECU at the other end of the serial line, reached through the
 // stand-in port (stubs/SerialPort). It answers the requests of shared ecu-protocol.md from its state,
 // read from a text file when the port opens: the file named by WM16MEV_ECU_FILE, else
 // sample-ecu.txt beside the program. Lines are name=value, ';' starts a comment; see that sample.
