@@ -32,33 +32,6 @@ namespace WM16MEV.Tests
             Begin(() => TheProgram.Form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(TheProgram.Form, new object[] { null, EventArgs.Empty }));
         }
 
-        static IEnumerable<Control> All(Control c)
-        {
-            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
-        }
-
-        static Form Find(string caption)
-        {
-            return TheProgram.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == caption));
-        }
-
-        // Waits for the window titled caption and answers it: a file dialog with the file name and
-        // Save, a message box with result. Returns the message box's text.
-        internal static string Box(string caption, DialogResult result = DialogResult.OK, string file = null, int ms = 15000)
-        {
-            Form f = null;
-            Assert.True(TheProgram.WaitFor(() => (f = Find(caption)) != null, ms), caption);
-            string text = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f);
-            f.Invoke((Action)(() =>
-            {
-                if (file == null) { f.DialogResult = result; return; }
-                All(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-                All(f).OfType<Button>().First(b => b.Text == "Save").PerformClick();
-            }));
-            TheProgram.WaitFor(() => Find(caption) != f);
-            return text;
-        }
-
         // Ticks COM1 with the ECU described by ecu, as a user does; wait: until values show.
         internal static void Connect(string ecu, bool wait = true)
         {
@@ -117,7 +90,7 @@ namespace WM16MEV.Tests
         {
             Connect(Ecu);
             Begin("tsmiECUErrorsCheckForECUErrors_Click");
-            string s = Box("ECU errors");
+            string s = TheProgram.Box("ECU errors");
             Assert.Contains("Input errors:\r\nAir Temperature Sensor\r\n\tAir Temperature Sensor shorted to Gnd\r\n", s);
             Assert.Contains("Output errors:\r\nIgnition Coil 1\r\n\tCoil 1 Shorted to Gnd\r\n", s);
             Assert.Equal(4, s.Split(new[] { "no errors found" }, StringSplitOptions.None).Length - 1);
@@ -145,11 +118,11 @@ namespace WM16MEV.Tests
             Begin("tsmiECUShowECUFlags_Click");
             Assert.Equal("ECU flags:\r\n\r\nSupports RALSADEX flags: True\r\nSupports memory dumping: True\r\nSupports global trims: True\r\n" +
                 "Supports disable trims: True\r\nSupports byte dump: False\r\nSupports high speed comms: True\r\nSupports global timing trim: False\r\n" +
-                "Supports high speed data logging: True", Box("ECU flags"));
+                "Supports high speed data logging: True", TheProgram.Box("ECU flags"));
             Begin("tsmiECUShowFGSTATFlags_Click");
-            Assert.Equal("FGSTAT flags:\r\n\r\nMotor rotating\r\nSquare Wave Signal OK (crank trigger)\r\n", Box("FGSTAT flags"));
+            Assert.Equal("FGSTAT flags:\r\n\r\nMotor rotating\r\nSquare Wave Signal OK (crank trigger)\r\n", TheProgram.Box("FGSTAT flags"));
             Begin("tsmiECUTDWDisplay_Click");
-            string s = Box("RALSADEX flags");
+            string s = TheProgram.Box("RALSADEX flags");
             Assert.Contains("Power-up tach performed: True\r\nCan dump memory: False\r\n", s);
             Assert.Contains("CurrentRevs averaged: True\r\nHigh speed data logging active: False", s);
             Disconnect();
@@ -159,7 +132,7 @@ namespace WM16MEV.Tests
         {
             Begin("tsmiECUGlobalTrim_Click");
             Form gt = null;
-            Assert.True(TheProgram.WaitFor(() => (gt = Find("Global trims")) != null));
+            Assert.True(TheProgram.WaitFor(() => (gt = TheProgram.Find("Global trims")) != null));
             return gt;
         }
 
@@ -189,14 +162,14 @@ namespace WM16MEV.Tests
             string file = Path.Combine(Path.GetTempPath(), "ecutests-eeprom.hex");
             File.Delete(file);
             Begin("tsmiECUDumpEEPROM_Click");
-            Box("Save EEPROM dump as...", file: file);
-            Assert.EndsWith("created successfully!", Box("Dump EEPROM"));
+            TheProgram.Box("Save EEPROM dump as...", file: file);
+            Assert.EndsWith("created successfully!", TheProgram.Box("Dump EEPROM"));
             Assert.Equal(eeprom, File.ReadAllBytes(file));
             File.Delete(file);
             Begin("tsmiECUDumpEEPROM_Click");
-            Assert.StartsWith("EEPROM has been previously dumped", Box("Dump EEPROM", DialogResult.Yes));
-            Box("Save EEPROM dump as...", file: file);
-            Box("Dump EEPROM");
+            Assert.StartsWith("EEPROM has been previously dumped", TheProgram.Box("Dump EEPROM", DialogResult.Yes));
+            TheProgram.Box("Save EEPROM dump as...", file: file);
+            TheProgram.Box("Dump EEPROM");
             Assert.Equal(eeprom, File.ReadAllBytes(file));
             Disconnect();
         }
@@ -207,7 +180,7 @@ namespace WM16MEV.Tests
             Connect(Ecu + "channels=64\n");
             Begin("tsmiECUDumpByte_Click");
             Form db = null;
-            Assert.True(TheProgram.WaitFor(() => (db = Find("Dump ECU Byte")) != null, 60000));
+            Assert.True(TheProgram.WaitFor(() => (db = TheProgram.Find("Dump ECU Byte")) != null, 60000));
             Func<string, string> value = a => TheProgram.Ui(() =>
             {
                 TheProgram.Field<ComboBox>("comboAddress", db).Text = a;
@@ -229,10 +202,10 @@ namespace WM16MEV.Tests
             Connect(Ecu);
             CheckBox c = TheProgram.Field<CheckBox>(cb);
             Begin(() => c.Checked = true);
-            Box("Diagnostic test");
+            TheProgram.Box("Diagnostic test");
             System.Threading.Thread.Sleep(wait + 500);
             Begin(() => c.Checked = false);
-            Assert.Equal(result, Box("Diagnostic testing"));
+            Assert.Equal(result, TheProgram.Box("Diagnostic testing"));
             Disconnect();
         }
 
@@ -244,11 +217,11 @@ namespace WM16MEV.Tests
             Begin(() => c.Checked = true);
             System.Threading.Thread.Sleep(1500);
             Begin(() => c.Checked = false);
-            Assert.True(TheProgram.WaitFor(() => Find("Diagnostic testing") != null));
+            Assert.True(TheProgram.WaitFor(() => TheProgram.Find("Diagnostic testing") != null));
             Begin("tsmiECUErrorsCheckForECUErrors_Click");
-            Assert.Equal(6, Box("ECU errors").Split(new[] { "no errors found" }, StringSplitOptions.None).Length - 1);
-            Assert.Equal("Diagnostic test finished normally", Box("Diagnostic testing"));
-            Box("Clear errors");
+            Assert.Equal(6, TheProgram.Box("ECU errors").Split(new[] { "no errors found" }, StringSplitOptions.None).Length - 1);
+            Assert.Equal("Diagnostic test finished normally", TheProgram.Box("Diagnostic testing"));
+            TheProgram.Box("Clear errors");
             Disconnect();
         }
     }

@@ -84,12 +84,12 @@ namespace WM16MEV.Tests
             EcuTests.Connect("iso=20 6B 35 31\npart=RAL_UM999X\nrpm_period=3000\nrpm_inst=250\nthrottle=0x64\nh_inj=2000\nair=0x4B\nbattery=0xE0\n", true);
             Action click = () => TheProgram.Call("tsmiHighSpeedDataLogging_Click", null, EventArgs.Empty);
             TheProgram.Form.BeginInvoke(click);
-            EcuTests.Box("Create high speed data logging file...", DialogResult.OK, path, 30000);
-            EcuTests.Box("High speed data logging - note", DialogResult.OK, null, 15000);
+            TheProgram.Box("Create high speed data logging file...", DialogResult.OK, path, 30000);
+            TheProgram.Box("High speed data logging - note", DialogResult.OK, null, 15000);
             Assert.True(TheProgram.WaitFor(() => TheProgram.Ui(() => TheProgram.Field<ToolStripStatusLabel>("tsslHighSpeedDataLogging").Text) == "Data logging"));
             Thread.Sleep(1500);
             TheProgram.Form.BeginInvoke(click);
-            Assert.Equal("View the high speed data capture?", EcuTests.Box("High speed data logging", DialogResult.Yes, null, 30000));
+            Assert.Equal("View the high speed data capture?", TheProgram.Box("High speed data logging", DialogResult.Yes, null, 30000));
 
             HighSpeedDataLogging f = null;
             Assert.True(TheProgram.WaitFor(() => (f = TheProgram.Field<HighSpeedDataLogging>("frmhsdl_viewer")) != null && TheProgram.Ui(() => f.Visible)));

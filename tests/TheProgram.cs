@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -7,7 +9,7 @@ using System.Windows.Forms;
 namespace WM16MEV.Tests
 {
     // The program as a user starts it: the WM16MEV form on its own UI thread, started once for all
-    // tests. Tests run code on that thread with Ui() and answer its message boxes with Answer().
+    // tests. Tests run code on that thread with Ui() and answer its dialogs and message boxes with Box().
     public static class TheProgram
     {
         static ObleZa.WM16MEV.WM16MEV form;
@@ -42,7 +44,7 @@ namespace WM16MEV.Tests
             // Mono posts every WindowsFormsSynchronizationContext call (the connect worker's end) to
             // one control, made on the first thread that made a control: make it the program's.
             typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, f);
-            Answer(DialogResult.OK);
+            Box("Start-up");
             Assert(shown.WaitOne(10000), "the main window was not shown");
         }
 
@@ -85,21 +87,30 @@ namespace WM16MEV.Tests
             return true;
         }
 
-        static Form OpenMessageBox()
+        static IEnumerable<Control> All(Control c)
         {
-            foreach (Form f in Application.OpenForms)
-                if (f.GetType().Name == "MessageBoxForm" && f.Visible) return f;
-            return null;
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
         }
 
-        // Waits for the program's next message box, answers it and returns its text.
-        public static string Answer(DialogResult result, int ms = 15000)
+        public static Form Find(string caption)
         {
-            Form mb = null;
-            Assert(WaitFor(() => (mb = form.Invoke(new Func<Form>(OpenMessageBox)) as Form) != null, ms), "no message box appeared");
-            string text = (string)mb.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mb);
-            form.Invoke(new Action(() => mb.DialogResult = result));
-            WaitFor(() => !(bool)form.Invoke(new Func<bool>(() => mb.Visible)));
+            return Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == caption));
+        }
+
+        // Waits for the window titled caption and answers it: a file dialog with the file name and
+        // Save, a message box with result. Returns the message box's text.
+        public static string Box(string caption, DialogResult result = DialogResult.OK, string file = null, int ms = 15000)
+        {
+            Form f = null;
+            Assert(WaitFor(() => (f = Find(caption)) != null, ms), caption);
+            string text = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f);
+            f.Invoke((Action)(() =>
+            {
+                if (file == null) { f.DialogResult = result; return; }
+                All(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                All(f).OfType<Button>().First(b => b.Text == "Save").PerformClick();
+            }));
+            WaitFor(() => Find(caption) != f);
             return text;
         }
     }
