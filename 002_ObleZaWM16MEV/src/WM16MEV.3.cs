@@ -863,6 +863,10 @@ namespace ObleZa.WM16MEV
 						break;
 					}
 				}
+				// Under Mono, a close of the main window from inside this loop lost its quit message
+				// to the loop's DoEvents, and the closed window can be sent no other, so the program
+				// ends here, its settings written and threads stopped by the close.
+				if (this.form_closing) Environment.Exit(0);
 				if (this.clbAvailable_Comm_Ports.SelectedIndex > -1)
 				{
 					this.clbAvailable_Comm_Ports.SetItemChecked(this.clbAvailable_Comm_Ports.SelectedIndex, false);
