@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -52,6 +54,22 @@ namespace WM16MEV.Tests
             PerfChart pc = Field<PerfChart>("pcThrottleAngle");
             Assert.True(Enter(Open<InputBox>(pc, "Rename..."), "Gas"));
             Assert.True(WaitFor(() => Ui(() => Field<GroupBox>("gbThrottleAngleGraph").Text).StartsWith("Gas (Max")));
+        }
+
+        // Take picture: a name typed into the save dialog, which opens in Pictures beside the
+        // program, saves the chart there at its size.
+        [Fact]
+        public void ChartTakePicture_SavesIntoThePicturesFolder()
+        {
+            PerfChart pc = Field<PerfChart>("pcRPM");
+            string path = Path.Combine(Application.StartupPath, "Pictures", "takepicture-test.bmp");
+            File.Delete(path);
+            TheProgram.Form.BeginInvoke(new Action(() => pc.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().First(i => i.Text == "Take picture...").PerformClick()));
+            Box("Save " + Ui(() => pc.Tag) + " to...", DialogResult.OK, "takepicture-test.bmp");
+            Assert.StartsWith("Saved successfully to ", Box("Take picture"));
+            using (Image i = Image.FromFile(path))
+                Assert.Equal(Ui(() => pc.Size), i.Size);
+            File.Delete(path);
         }
 
         [Fact]

@@ -453,7 +453,7 @@ namespace ObleZa.WM16MEV
             soundfolderpath = Application.StartupPath + "\\Sounds";
             if (!Directory.Exists(soundfolderpath))
                 Directory.CreateDirectory(soundfolderpath);
-            picturesfolderpath = Application.StartupPath + "\\Pictures";
+            picturesfolderpath = Path.Combine(Application.StartupPath, "Pictures");
             if (!Directory.Exists(picturesfolderpath))
                 Directory.CreateDirectory(picturesfolderpath);
             dataloggingfolderpath = Application.StartupPath + "\\DataLogging";
