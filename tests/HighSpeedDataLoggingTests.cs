@@ -17,15 +17,16 @@ namespace WM16MEV.Tests
         }
 
         // View a log (View > High speed data logging with a file): the columns come from the
-        // ";Time, ..." line, rows with a wrong field count or a number that is not finite are
-        // skipped, and a click on a line shows channel, time and value of its point.
+        // ";Time, ..." line, rows with a wrong field count or text are skipped, a row with
+        // "Infinity" is kept without a point on that channel's line, and a click on a line shows
+        // channel, time and value of its point.
         [Fact]
         public void ViewLog_ListsChannelsAndPicksPoint()
         {
             string path = Path.GetTempFileName();
             File.WriteAllText(path, ";Monday\r\n\r\n;my note\r\n;Time, Sample time, RPM\r\n\r\n;comment\r\n" +
-                "01:00:00:000000 PM,0.13,1000\r\n01:00:00:130000 PM,0.13,Infinity\r\n01:00:00:130000 PM,0.13\r\n" +
-                "01:00:00:260000 PM,0.13,abc\r\n01:00:00:260000 PM,0.13,2000\r\n01:00:00:390000 PM,0.13,3000\r\n");
+                "01:00:00:000000 PM,0.13,Infinity\r\n01:00:00:130000 PM,0.13,1000\r\n01:00:00:130000 PM,0.13\r\n" +
+                "01:00:00:260000 PM,0.13,abc\r\n01:00:00:260000 PM,0.13,2000\r\n01:00:00:390000 PM,0.13,2500\r\n01:00:00:520000 PM,0.13,3000\r\n");
             TheProgram.Form.BeginInvoke(new Action(() => TheProgram.Call("ViewHighSpeedDataLog", path)));
             HighSpeedDataLogging f = null;
             Assert.True(TheProgram.WaitFor(() => (f = TheProgram.Field<HighSpeedDataLogging>("frmhsdl_viewer")) != null && TheProgram.Ui(() => f.Visible)));
@@ -34,9 +35,9 @@ namespace WM16MEV.Tests
             Assert.Equal("Sample time|RPM", TheProgram.Ui(() => clb.Items[0] + "|" + clb.Items[1]));
             TheProgram.Ui(() => clb.SetItemChecked(1, true));
             Label status = Get<Label>(f, "lblStatus");
-            Assert.True(TheProgram.WaitFor(() => TheProgram.Ui(() => status.Text) == "3 rows read, 1 lines built"));
+            Assert.True(TheProgram.WaitFor(() => TheProgram.Ui(() => status.Text) == "5 rows read, 1 lines built"));
 
-            // The middle row of RPM (2000 in 1000..3000) sits at the centre of the view.
+            // The middle row (2000 in RPM's finite 1000..3000) sits at the centre of the view.
             Panel pnl = Get<Panel>(f, "pnl3D");
             TheProgram.Ui(() => typeof(HighSpeedDataLogging).GetMethod("pnl3D_MouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f,
                 new object[] { pnl, new MouseEventArgs(MouseButtons.Left, 1, pnl.ClientSize.Width / 2, pnl.ClientSize.Height / 2, 0) }));
@@ -47,8 +48,8 @@ namespace WM16MEV.Tests
             File.Delete(path);
         }
 
-        // Logger: rows passed by the logging thread are added as they arrive, bad ones skipped,
-        // and calls after the window closed do not throw.
+        // Logger: rows passed by the logging thread are added as they arrive, one with a wrong
+        // field count skipped, and calls after the window closed do not throw.
         [Fact]
         public void Logger_AddsRowsFromLoggingThread()
         {
@@ -65,7 +66,7 @@ namespace WM16MEV.Tests
             });
             t.Start();
             Label status = Get<Label>(f, "lblStatus");
-            Assert.True(TheProgram.WaitFor(() => TheProgram.Ui(() => status.Text) == "2 rows read, 1 lines built"));
+            Assert.True(TheProgram.WaitFor(() => TheProgram.Ui(() => status.Text) == "3 rows read, 1 lines built"));
 
             TheProgram.Ui(() => { f.Close(); f.Dispose(); });
             t = new Thread(() => { f.StartLogging(); f.LoggingAddLine(row); });

@@ -41,6 +41,8 @@ namespace ObleZa.WM16MEV
         List<string> times = new List<string>();
         List<double[]> rows = new List<double[]>();
         Dictionary<string, List<CustomVertex.PositionColored>> lines = new Dictionary<string, List<CustomVertex.PositionColored>>();
+        // The row of each point of a line.
+        Dictionary<string, List<int>> linerows = new Dictionary<string, List<int>>();
 
         internal HighSpeedDataLogging(WM16MEV wm16mevpassed, enummode modepassed, string filepathpassed)
         {
@@ -120,8 +122,8 @@ namespace ObleZa.WM16MEV
             }
         }
 
-        // A row needs one field per column and numbers after the time text; rows with "Infinity"
-        // (RPM with a zero period) or other text are skipped.
+        // A row needs one field per column and numbers after the time text; rows with other text
+        // are skipped. "Infinity" (RPM with a zero period) is kept, and left out of its channel's line.
         bool AddRow(string line)
         {
             string[] fields = line.Split(',');
@@ -130,7 +132,7 @@ namespace ObleZa.WM16MEV
 
             double[] values = new double[fields.Length - 1];
             for (int i = 1; i < fields.Length; i++)
-                if (!double.TryParse(fields[i], out values[i - 1]) || double.IsInfinity(values[i - 1]) || double.IsNaN(values[i - 1]))
+                if (!double.TryParse(fields[i], out values[i - 1]))
                     return false;
 
             times.Add(fields[0]);
@@ -138,24 +140,37 @@ namespace ObleZa.WM16MEV
             return true;
         }
 
+        static bool Finite(double v)
+        {
+            return !double.IsInfinity(v) && !double.IsNaN(v);
+        }
+
         // Z runs 0.5..20.5 over the rows, Y 0..18 over the channel's min..max, inside the camera's
-        // initial view of Z 0..21 and Y -1.5..19.5.
+        // initial view of Z 0..21 and Y -1.5..19.5. A value that is not finite gets no point.
         void BuildLines()
         {
             lines.Clear();
+            linerows.Clear();
             foreach (int c in clbChannels.CheckedIndices)
             {
                 double min = double.MaxValue, max = double.MinValue;
                 foreach (double[] r in rows)
-                {
-                    min = Math.Min(min, r[c]);
-                    max = Math.Max(max, r[c]);
-                }
+                    if (Finite(r[c]))
+                    {
+                        min = Math.Min(min, r[c]);
+                        max = Math.Max(max, r[c]);
+                    }
 
                 List<CustomVertex.PositionColored> l = new List<CustomVertex.PositionColored>();
+                List<int> lr = new List<int>();
                 for (int i = 0; i < rows.Count; i++)
-                    l.Add(new CustomVertex.PositionColored(0, (float)((rows[i][c] - min) / (max > min ? max - min : 1) * 18), 0.5f + 20.0f * i / Math.Max(rows.Count - 1, 1), colours[c % colours.Length].ToArgb()));
+                    if (Finite(rows[i][c]))
+                    {
+                        l.Add(new CustomVertex.PositionColored(0, (float)((rows[i][c] - min) / (max > min ? max - min : 1) * 18), 0.5f + 20.0f * i / Math.Max(rows.Count - 1, 1), colours[c % colours.Length].ToArgb()));
+                        lr.Add(i);
+                    }
                 lines[names[c + 1]] = l;
+                linerows[names[c + 1]] = lr;
             }
 
             lblStatus.Text = rows.Count + " rows read, " + lines.Count + " lines built" + (graphics == null ? " (Direct3D not initialized)" : "");
@@ -232,7 +247,10 @@ namespace ObleZa.WM16MEV
 
             Graphics.structDataLinePicking p = graphics.GetUserSelectedLinePoint(e, lines);
             if (p != null)
-                lblPoint.Text = p.Key + "   time " + times[p.Index] + "   value " + rows[p.Index][names.IndexOf(p.Key) - 1];
+            {
+                int row = linerows[p.Key][p.Index];
+                lblPoint.Text = p.Key + "   time " + times[row] + "   value " + rows[row][names.IndexOf(p.Key) - 1];
+            }
         }
 
         private void HighSpeedDataLogging_KeyPress(object sender, KeyPressEventArgs e)

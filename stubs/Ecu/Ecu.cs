@@ -1,7 +1,10 @@
 // Stand-in for the WM1.6M ECU at the other end of the serial line, reached through the
-// stand-in port (stubs/SerialPort). It answers the requests of shared ecu-protocol.md from its state,
-// read from a text file when the port opens: the file named by WM16MEV_ECU_FILE, else
-// sample-ecu.txt beside the program. Lines are name=value, ';' starts a comment; see that sample.
+// stand-in port (stubs/SerialPort). It answers the program's requests as SerialComms and WM16MEV
+// send them: the wakeup frame after DTR rises and the 0xCC init at 1200 baud, then echoed one-byte
+// requests with the value asked for (sensors, errors, flags, trims, repair code, EEPROM and byte
+// dumps), diagnostic tests, baud changes and the logging frames started by 0xD1. Its state is read
+// from a text file when the port opens: the file named by WM16MEV_ECU_FILE, else sample-ecu.txt
+// beside the program. Lines are name=value, ';' starts a comment; see that sample.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -15,7 +18,8 @@ namespace ObleZa.WM16MEV
     {
         internal const string PortName = "COM1";
 
-        // The logging frame (ecu-protocol.md), little-endian; names ending in ":2" take two bytes.
+        // The logging frame in the order the logging thread reads it, little-endian; names ending
+        // in ":2" take two bytes.
         static readonly string[] frame = ("interval:2 rpm_inst:2 rpm_period:2 throttle o2_trim co_trim:2 h_fuel:2 h_inj:2 v_fuel:2 v_inj:2 " +
             "h_advance v_advance h_timing v_timing start_enrich crank_count pressure air water battery " +
             "verr_in verr_out verr_fun err_in sign_in err_out sign_out err_fun sign_fun ralsadex porta portd fgstat injector_flags " +
