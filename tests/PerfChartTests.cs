@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -170,6 +171,35 @@ namespace WM16MEV.Tests
             Assert.True(rearm.Active);
             Assert.False(once.Active);
             Assert.False(once.RenderSetpoint);
+        }
+
+        [Theory]
+        [InlineData(0)]
+        [InlineData(5)]
+        public void Clear_WhileAlarmed_NextValueOutsideClearsTheAlarm(int hysteresis)
+        {
+            PerfChart pc = NewChart();
+            int cleared = 0;
+            pc.AlarmCleared += a => cleared++;
+            Setpoint(pc, 80, hysteresis, AlarmSetpoint.enumAlarmType.high);
+            pc.AddValue(90);
+            pc.Clear();
+            pc.AddValue(10);
+            Assert.Equal(1, cleared);
+        }
+
+        [Fact]
+        public void RelativeMode_NewestLargestPointIsDrawnInsideTheChart()
+        {
+            PerfChart pc = NewChart();
+            pc.Size = new Size(235, 87);
+            foreach (decimal v in new decimal[] { 10, 20, 90 }) pc.AddValue(v);
+            Tick(pc);
+            using (Bitmap b = new Bitmap(235, 87))
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(b))
+                typeof(PerfChart).GetMethod("DrawChart", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pc, new object[] { g });
+            int y = (int)typeof(PerfChart).GetMethod("CalcViewableVerticalPosition", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pc, new object[] { 90m });
+            Assert.InRange(y, 0, 87);
         }
 
         [Fact]

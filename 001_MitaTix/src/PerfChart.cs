@@ -599,10 +599,10 @@ namespace MitaTix
         {
             decimal d = 0;
 
-            // Starting at 1 leaves the point at the scroll position out of the viewable
-            // statistics; the viewable minimum and average use the same range. The bound is the
-            // scroll maximum, which tracks drawValues.Count up to the limit.
-            for (int i = 1; i < visibleValues; i++)
+            // Starting at 0 takes in the point at the scroll position, which DrawChart draws
+            // scaled against this maximum. The bound is the scroll maximum, which tracks
+            // drawValues.Count up to the limit.
+            for (int i = 0; i < visibleValues; i++)
             {
                 if (this.HorizontalScroll.Value + i >= this.HorizontalScroll.Maximum)
                 {
@@ -635,9 +635,8 @@ namespace MitaTix
 
         private decimal GetLowestValueViewableForRelativeMode()
         {
-            // 100 is the starting ceiling, so the result is never above 100. An empty view yields
-            // 0.
-            decimal d = 100;
+            // An empty view yields 0.
+            decimal d = decimal.MaxValue;
             bool flagFound = false;
 
             for (int i = 1; i < visibleValues; i++)
@@ -669,8 +668,8 @@ namespace MitaTix
 
         private decimal GetLowestValueTotalForRelativeMode()
         {
-            // Starts at the ceiling of 100 and returns 0 when there are no values at all.
-            decimal d = 100;
+            // Returns 0 when there are no values at all.
+            decimal d = decimal.MaxValue;
             bool flagFound = false;
 
             for (int i = 0; i < drawValues.Count; i++)
@@ -855,6 +854,8 @@ namespace MitaTix
                 g.DrawString("A " + (minValueTotal * scaling).ToString("F2"), this.Font, temppen, 4, this.Height - 36);
             }
 
+            temppen.Dispose();
+
             //Draw the beveled border
             ControlPaint.DrawBorder3D(g, 0, 0, this.Width, this.Height, b3dstyle);
         }
@@ -893,6 +894,7 @@ namespace MitaTix
             {
                 SolidBrush temppen = new SolidBrush(perfChartStyle.AvgLineViewablePen.Color);
                 g.DrawString("V " + (averageValueViewable * scaling).ToString("F2"), this.Font, temppen, this.Width / 2 - 8, 2f);
+                temppen.Dispose();
             }
         }
 
@@ -916,6 +918,7 @@ namespace MitaTix
             {
                 SolidBrush temppen = new SolidBrush(perfChartStyle.AvgLineTotalPen.Color);
                 g.DrawString("A " + (averageValueTotal * scaling).ToString("F2"), this.Font, temppen, this.Width / 2 - 8, 18f);
+                temppen.Dispose();
             }
         }
 
@@ -1493,7 +1496,7 @@ namespace MitaTix
                             Monitor.Enter(drawvaluesalarmpaused);
                             try
                             {
-                                drawvaluesalarmpaused[0] = true;
+                                if (drawvaluesalarmpaused.Count > 0) drawvaluesalarmpaused[0] = true;
 
                                 for (int i = 0; i < drawvaluesalarmwaiting; i++)
                                 {
@@ -1520,10 +1523,10 @@ namespace MitaTix
                             Monitor.Enter(drawvaluesalarm);
                             try
                             {
-                                // Index 0 still holds the last in-alarm sample. Marking it, and
+                                // Index 0, unless cleared, holds the last in-alarm sample. Marking it, and
                                 // back-filling any waiting entries, keeps the highlight up to the
                                 // crossing before the false flag for this sample is pushed.
-                                drawvaluesalarm[0] = true;
+                                if (drawvaluesalarm.Count > 0) drawvaluesalarm[0] = true;
 
                                 for (int i = 0; i < drawvaluesalarmwaiting; i++)
                                 {
@@ -1575,7 +1578,7 @@ namespace MitaTix
                             Monitor.Enter(drawvaluesalarmpaused);
                             try
                             {
-                                drawvaluesalarmpaused[0] = true;
+                                if (drawvaluesalarmpaused.Count > 0) drawvaluesalarmpaused[0] = true;
 
                                 for (int i = 0; i < drawvaluesalarmwaiting; i++)
                                 {
@@ -1602,7 +1605,7 @@ namespace MitaTix
                             Monitor.Enter(drawvaluesalarm);
                             try
                             {
-                                drawvaluesalarm[0] = true;
+                                if (drawvaluesalarm.Count > 0) drawvaluesalarm[0] = true;
 
                                 for (int i = 0; i < drawvaluesalarmwaiting; i++)
                                 {
