@@ -154,6 +154,22 @@ namespace WM16MEV.Tests
             Disconnect();
         }
 
+        // An ECU without the injection timing trim (flags bit 6): Enable all and Reset all leave it as it is.
+        [Fact]
+        public void GlobalTrims_GroupButtonsLeaveAnUnsupportedTimingTrim()
+        {
+            Connect(Ecu + "flags=0x40\ntrims=0x01\ntiming_trim=2\n");
+            Form gt = OpenTrims();
+            foreach (string b in new[] { "btnFuelVertCylSparkEnableAll", "btnFuelVertCylSparkResetAll" })
+                TheProgram.Ui(() => TheProgram.Field<Button>(b, gt).PerformClick());
+            TheProgram.Ui(() => gt.Close());
+            ObleZa.WM16MEV.WM16MEV f = TheProgram.Form;
+            Assert.True(TheProgram.Ui(() => f.RALSADEXGlobalTrims[1]));
+            Assert.False(TheProgram.Ui(() => f.RALSADEXGlobalTrims[4]));
+            Assert.Equal(2, TheProgram.Ui(() => f.RALSADEXGlobalTimingTrimValue));
+            Disconnect();
+        }
+
         [Fact]
         public void EepromDump_SavesTheEcuEeprom_SecondDumpOffersThePrevious()
         {
@@ -207,6 +223,28 @@ namespace WM16MEV.Tests
             Begin(() => c.Checked = false);
             Assert.Equal(result, TheProgram.Box("Diagnostic testing"));
             Disconnect();
+        }
+
+        // A start that cannot be sent (no ECU initialized) is reported once, and the test's box is unticked.
+        [Fact]
+        public void DiagnosticTest_FailedStartIsReportedOnce()
+        {
+            Disconnect();
+            CheckBox c = TheProgram.Field<CheckBox>("cbDTFuelPump");
+            Begin(() => c.Checked = true);
+            TheProgram.Box("Diagnostic test");
+            Assert.Equal("Failed to initiate Fuel pump diagnostic test", TheProgram.Box("Error"));
+            Assert.False(TheProgram.Ui(() => c.Checked));
+        }
+
+        // The ECU poll's timer: Advance moves only a stopped timer, so a running one keeps its time.
+        [Fact]
+        public void PollTimer_AdvanceLeavesARunningTimer()
+        {
+            HighPrecisionTimer t = new HighPrecisionTimer();
+            t.Timer(HighPrecisionTimer.HPT.Reset);
+            t.Timer(HighPrecisionTimer.HPT.Advance);
+            Assert.InRange(t.Timer(HighPrecisionTimer.HPT.GetApplicationTime), 0f, 1f);
         }
 
         [Fact]

@@ -386,7 +386,7 @@ namespace ObleZa.WM16MEV
             frustumPlanes[5].D = viewprojectionmatrix.M44 - viewprojectionmatrix.M43;
 
             for (int i = 0; i < 6; i++)
-			{   Plane.Normalize(frustumPlanes[i]);  }
+			{   frustumPlanes[i] = Plane.Normalize(frustumPlanes[i]);  }
         }
 
         private void Scroll(Vector3 vec)
@@ -580,7 +580,7 @@ namespace ObleZa.WM16MEV
         internal void ResetYPosition()
         {
             SetEye(new Vector3(m_eye.X, m_eye_store.Y, m_eye.Z));
-            SetFocus(new Vector3(m_focus.X, m_eye_store.Y, m_focus.Z));
+            SetFocus(new Vector3(m_focus.X, m_focus_store.Y, m_focus.Z));
         }
 
         internal void ResetZoom()

@@ -113,8 +113,8 @@ namespace ObleZa.WM16MEV
                     nudVerticalCylinderTrim.Value = temp;
                 }
                 currentvertcyltrim = (int)nudVerticalCylinderTrim.Value;
-                // Here one step is shown as 1/32 mS, so 16 shows 0x10 and 0.50mS.
-                toolTip1.SetToolTip(nudVerticalCylinderTrim, "0x" + temp.ToString("X2") + "\r\n" + ((float)nudVerticalCylinderTrim.Value / 32f).ToString("F2") + "mS");
+                // One step is 0.06452 mS, as in the step and reset handlers.
+                toolTip1.SetToolTip(nudVerticalCylinderTrim, "0x" + temp.ToString("X2") + "\r\n" + ((float)nudVerticalCylinderTrim.Value * 0.06452f).ToString("F2") + "mS");
 
                 cbSparkEnabled.Checked = ba[2];
                 temp = wm16ev.RALSADEXGlobalSparkTrimValue;
@@ -167,6 +167,8 @@ namespace ObleZa.WM16MEV
                 toolTip1.SetToolTip(gbSpark, "Disabled because ECU does not support feature");
                 this.gbVerticalCylinder.Enabled = false;
                 toolTip1.SetToolTip(gbVerticalCylinder, "Disabled because ECU does not support feature");
+                this.gbFuelVertCylSpark.Enabled = false;
+                toolTip1.SetToolTip(gbFuelVertCylSpark, "Disabled because ECU does not support feature");
             }
             // Only from here on do user changes reach the ECU.
             loaded = true;
@@ -680,14 +682,14 @@ namespace ObleZa.WM16MEV
 
         /// <summary>
         /// As with Disable all, only boxes whose state changes cause an ECU exchange, one per box,
-        /// in this order.
+        /// in this order. Injection timing is left alone when its group is disabled.
         /// </summary>
         private void btnFuelVertCylSparkEnableAll_Click(object sender, System.EventArgs e)
         {
             cbFuelEnabled.Checked = true;
             cbVerticalCylinderEnabled.Checked = true;
             cbSparkEnabled.Checked = true;
-            cbInjectionTimingEnabled.Checked = true;
+            if (gbInjectionTiming.Enabled) cbInjectionTimingEnabled.Checked = true;
         }
 
         /// <summary>
@@ -932,7 +934,7 @@ namespace ObleZa.WM16MEV
             btnFuelReset_Click(null, null);
             btnVertCylinderReset_Click(null, null);
             btnSparkReset_Click(null, null);
-            btnInjectionTimingReset_Click(null, null);
+            if (gbInjectionTiming.Enabled) btnInjectionTimingReset_Click(null, null);
         }
 
         /// <summary>

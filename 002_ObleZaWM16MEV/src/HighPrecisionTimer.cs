@@ -225,10 +225,10 @@ public class HighPrecisionTimer
                 // Advance the timer by 1/10th second
                 if (command == HPT.Advance)
                 {
-                    // Advance changes only the frozen stop tick, so it shows up only while
-                    // stopped; a later Start adds the advanced span to hpt_startTime and takes it
-                    // back out again.
-                    hpt_stopTime += m_llQPFTicksPerSec / 10;
+                    // Advance changes only the frozen stop tick, so it works only while stopped
+                    // and does nothing to a running timer; a later Start adds the advanced span to
+                    // hpt_startTime and takes it back out again.
+                    if (hpt_stopTime != 0) hpt_stopTime += m_llQPFTicksPerSec / 10;
                     return (float)(1);
                 }
                 #endregion
@@ -335,8 +335,8 @@ public class HighPrecisionTimer
                 else if (command == HPT.Advance)
                 {
                     // This is 0.1 seconds, the same step as the counter branch, here applied
-                    // straight to the stop time in seconds.
-                    stopTime += 0.1f;
+                    // straight to the stop time in seconds, and only while stopped.
+                    if (stopTime != 0) stopTime += 0.1f;
                     return (float)(1);
                 }
                 else if (command == HPT.GetAbsoluteTime)
@@ -362,9 +362,10 @@ public class HighPrecisionTimer
         }
         else
         {
-            // GetAbsoluteTime comes back as a float, so this start tick is rounded to float
-            // precision before it is multiplied back into ticks.
-            hpt_startTime = (long)((Timer(HPT.GetAbsoluteTime) - p_time) * m_llQPFTicksPerSec);
+            // GetAbsoluteTime reads the counter into qwTime; the start tick is taken from those
+            // ticks, as the float it returns would round it.
+            Timer(HPT.GetAbsoluteTime);
+            hpt_startTime = qwTime - (long)(p_time * (double)m_llQPFTicksPerSec);
         }
     }
 }

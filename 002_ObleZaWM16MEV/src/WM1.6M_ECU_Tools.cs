@@ -374,8 +374,9 @@ namespace ObleZa.WM16MEV
           Trace.WriteLine("Invalid COM port passed: " + port_name);
         else
           ShowMessage("Invalid COM port passed: " + port_name, true, true);
-        // serial_port is set to null without closing it, so an earlier open port is left open and
-        // no longer reachable through this object.
+        // An earlier open port is closed before serial_port is dropped.
+        if ((serial_port != null) && serial_port.IsOpen)
+          CloseCommPort();
         serial_port = null;
         return false;
       }

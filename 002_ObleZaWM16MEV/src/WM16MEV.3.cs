@@ -848,13 +848,13 @@ namespace ObleZa.WM16MEV
 			}
 			else
 			{
-				// Waits on the UI thread, pumping messages, while the polling thread runs. It ends
-				// when the thread is nulled, stops being alive, the form is closing, or
+				// Waits on the UI thread, pumping messages, while the polling thread runs or has yet
+				// to start. It ends when the thread is nulled, has stopped, the form is closing, or
 				// abort_poll_ecu_data is set. Because the loop checks poll_ecu_data for null, a
 				// close request that nulls the field lets this method return without showing the
 				// lost-communications message.
 				while (poll_ecu_data != null &&
-				       (poll_ecu_data.IsAlive || ((poll_ecu_data.ThreadState & System.Threading.ThreadState.Stopped) != 0)) &&
+				       (poll_ecu_data.IsAlive || ((poll_ecu_data.ThreadState & System.Threading.ThreadState.Stopped) == 0)) &&
 				       this.form_closing == false)
 				{
 					System.Windows.Forms.Application.DoEvents();

@@ -398,14 +398,12 @@ namespace ObleZa.WM16MEV
 											if (bytes_received.Count == 2 && bytes_received[0] == 2) {
 												rpm_bytes[0] = bytes_received[1];
 												irpm = BitConverter.ToInt16(rpm_bytes, 0);
-												if (irpm < 0) {
+												if (irpm <= 0) {
 													rpm = 0.0f;
 												}
 												else {
 													// RPM is inversely proportional to the raw period,
-													// so larger raw values mean a slower engine. A raw
-													// value of 0 gives positive infinity in float
-													// division, not an exception.
+													// so larger raw values mean a slower engine.
 													rpm = crpm_conversion_factor / irpm; // revs per minute
 												}
 											}

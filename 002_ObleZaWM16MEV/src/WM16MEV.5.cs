@@ -188,9 +188,9 @@ namespace ObleZa.WM16MEV
                         bytes_2[1] = bytes_result[bytes_index++];
                         irpm = BitConverter.ToInt16(bytes_2, 0);
 
-                        // Unlike the instantaneous value, zero is not excluded here, so an irpm of
-                        // 0 yields an infinite float rather than 0.
-                        if (irpm < 0)
+                        // As with the instantaneous value, zero is excluded, so an irpm of 0 gives
+                        // 0 rather than an infinite float.
+                        if (irpm <= 0)
                         {
                             this.rpm = 0.0F;
                         }

@@ -323,11 +323,11 @@ namespace ObleZa.WM16MEV
                 }
                 else if (menu_string == ccmsstartgraph || menu_string == ccmsstopgraph)
                 {
-                    // Both the start and stop items flip the chart's checkbox instead of setting a
-                    // fixed state. pccbs must be in the same order as perfcharts, because the
-                    // chart's index is used to find its checkbox.
+                    // The start item ticks the chart's checkbox and the stop item unticks it.
+                    // pccbs must be in the same order as perfcharts, because the chart's index is
+                    // used to find its checkbox.
                     CheckBox cb = pccbs[perfcharts.IndexOf(pc)];
-                    cb.Checked = !cb.Checked;
+                    cb.Checked = menu_string == ccmsstartgraph;
                 }
                 else if (menu_string == ccmspausegraph)
                 {

@@ -399,11 +399,14 @@ namespace ObleZa.WM16MEV {
                 DiscardInBuffer();
 
                 if(Transmit((byte)0xFF, false) == false) {
+                    SetDiagnosticTestInProgressStatus(false, ref cb);
                     MessageBox.Show("Failed to deactivate " + cb.Text + " diagnostic test", "Error", MessageBoxButtons.OK);
                 } else {
                     // DoEvents keeps the UI responsive while the listener finishes. It can also
-                    // re-enter handlers such as this one.
-                    while(dt_termination_listener != null && dt_termination_listener.IsAlive) {
+                    // re-enter handlers such as this one. An ECU that sends no end byte within the
+                    // receive timeout leaves the listener to be stopped below.
+                    int stopsent = Environment.TickCount;
+                    while(dt_termination_listener != null && dt_termination_listener.IsAlive && Environment.TickCount - stopsent < cPID_receive_timeout) {
                         Application.DoEvents();
                     }
                     
@@ -470,9 +473,10 @@ namespace ObleZa.WM16MEV {
         private void SetDiagnosticTestInProgressStatus(bool DTstarted, ref CheckBox cbpassed) {
             // Reset master polling
             master_poll_enable = !DTstarted && cbMasterPollingEnabled.Checked;
-            // Reset other execute diagnostic testing buttons enable/disable
+            // Reset other execute diagnostic testing buttons enable/disable. The test's checkbox is
+            // unticked below, once diagnostic_test_in_progress is cleared.
             try {
-                SetDiagnosticCBsEnabledDisabled(!DTstarted, ref cbpassed, !DTstarted);
+                SetDiagnosticCBsEnabledDisabled(!DTstarted, ref cbpassed, false);
             } catch { }
 
             if(DTstarted) {

@@ -54,9 +54,10 @@ namespace ObleZa.WM16MEV
 				{
 					cfgfile = null;
 					Trace.WriteLine("Unable to open " + cfgfilepath + " for reading");
-					return;
 				}
-				sr = new StreamReader(cfgfile);
+				// A file that cannot be opened reads as empty, so the defaults below fill every
+				// entry.
+				sr = new StreamReader((Stream)cfgfile ?? Stream.Null);
 				string cfgfiletextfullstring = sr.ReadToEnd();
 				char[] charspli = new char[] { '\r', '\n' };
 				string[] cfgfilesplit = cfgfiletextfullstring.Split(charspli);
@@ -67,7 +68,7 @@ namespace ObleZa.WM16MEV
 				// The whole file has been read into memory, so the stream is closed before parsing
 				// starts.
 				sr.Close();
-				cfgfile.Dispose();
+				if (cfgfile != null) cfgfile.Dispose();
 				cfgfile = null;
 
 				string currentheader = "";
