@@ -256,7 +256,7 @@ public class HighPrecisionTimer
                 if (stopTime != 0 && command != HPT.Start && command != HPT.GetAbsoluteTime)
                     time = stopTime;
                 else
-                    time = (timeGetTime() * 0.001);
+                    time = ((uint)timeGetTime() * 0.001);
 
                 if (command == HPT.Pause)
                 {

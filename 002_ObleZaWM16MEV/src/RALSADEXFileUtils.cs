@@ -1412,9 +1412,8 @@ namespace ObleZa.WM16MEV
 
             if (addblankline)
             {
-                // WriteLine of "\r\n" writes two line endings, so this gives one blank line only
-                // when the file already ends with a line ending.
-                sw.WriteLine("\r\n");
+                // One line ending gives one blank line after a file that ends with a line ending.
+                sw.WriteLine();
             }
             // A single-item entry is written as a bare line such as a section header; anything
             // from the third item on is ignored.
@@ -1451,7 +1450,7 @@ namespace ObleZa.WM16MEV
 
             if (addblankline)
             {
-                sw.WriteLine("\r\n");
+                sw.WriteLine();
             }
             foreach (List<string> newentry in newentries)
             {

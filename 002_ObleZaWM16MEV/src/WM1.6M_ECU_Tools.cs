@@ -644,6 +644,8 @@ namespace ObleZa.WM16MEV
     private void ECUWakeUp(object sender, SerialDataReceivedEventArgs e)
     {
       serial_port.DataReceived -= new SerialDataReceivedEventHandler(ECUWakeUp);
+      // Only this frame tells whether it answers a hot connect.
+      hot_connecting = false;
       // Receive refills bytes_received, so every index below reads the buffer of the latest
       // Receive call; a null result leaves it cleared, and indexing [0] of that empty list throws.
       if ((Receive(6, 300) == null) || (bytes_received[0] != 0x55))

@@ -448,7 +448,7 @@ namespace ObleZa.WM16MEV
 				tsmiDebugStart.Enabled = false;
 				// Start is greyed out when Dbgview.exe is not beside the program. Stop stays
 				// usable while a viewer process is still tracked.
-				tsmiDebugStop.Enabled = (this.dbgview == null);
+				tsmiDebugStop.Enabled = (this.dbgview != null);
 			}
 		}
 		
@@ -465,7 +465,8 @@ namespace ObleZa.WM16MEV
 				si.WindowStyle = ProcessWindowStyle.Minimized;
 				this.dbgview = Process.Start(si);
 				// Exited fires only once EnableRaisingEvents is true. The handler is attached
-				// first, so no exit is missed.
+				// first, so no exit is missed, and runs on this form's thread.
+				this.dbgview.SynchronizingObject = this;
 				this.dbgview.Exited += new EventHandler(this.dbgview_Exited);
 				this.dbgview.EnableRaisingEvents = true;
 				this.tsmiDebugStart.Enabled = (this.dbgview == null);
