@@ -31,9 +31,11 @@ namespace ObleZa.WM16MEV
 
                 // The dialog is modal, so the header block and the ECU request wait until the user
                 // closes it; whatever is entered is written verbatim under the start timestamp.
+                // It is shown, as the status text and menu check below are set, on the UI thread:
+                // under Mono, drawing from this thread beside the UI thread corrupts memory.
                 using (HSDLUserInput userinput = new HSDLUserInput())
                 {
-                    userinput.ShowDialog();
+                    Invoke((MethodInvoker)delegate { userinput.ShowDialog(); });
                     streamwriter_hsdl.WriteLine(userinput.UserInput + "\r\n");
                 }
 
@@ -99,11 +101,11 @@ namespace ObleZa.WM16MEV
 				if(!high_speed_data_logging_abort)
 					if(!this.Transmit(0xD1, false))
 					{
-						tsmiHighSpeedDataLogging.Checked = false;
+						Invoke((MethodInvoker)delegate { tsmiHighSpeedDataLogging.Checked = false; });
 						Thread.Sleep(cdt_termination_listener_timeout);
 					}
 
-				tsslHighSpeedDataLogging.Text = "Data logging";
+				Invoke((MethodInvoker)delegate { tsslHighSpeedDataLogging.Text = "Data logging"; });
 
 				// One iteration reads one full frame and writes one CSV line; any receive failure
 				// or exception ends logging rather than trying to resync mid-stream.
