@@ -26,7 +26,7 @@ namespace WM16MEV.Tests
         {
             // Under the test runner the program's folder is the runner's, so the viewer goes there.
             string viewer = Path.Combine(Application.StartupPath, "Dbgview.exe");
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Dbgview.exe"), viewer, true);
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(DebugMenuTests).Assembly.Location), "Dbgview.exe"), viewer, true);
             try
             {
                 TheProgram.Call("tsmiDebugStart_Click", null, EventArgs.Empty);

@@ -195,9 +195,13 @@ namespace WM16MEV.Tests
             pc.Size = new Size(235, 87);
             foreach (decimal v in new decimal[] { 10, 20, 90 }) pc.AddValue(v);
             Tick(pc);
-            using (Bitmap b = new Bitmap(235, 87))
-            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(b))
-                typeof(PerfChart).GetMethod("DrawChart", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pc, new object[] { g });
+            // Drawn on the program's UI thread, which draws its own charts: GDI+ under Mono takes one thread at a time.
+            TheProgram.Ui(() =>
+            {
+                using (Bitmap b = new Bitmap(235, 87))
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(b))
+                    typeof(PerfChart).GetMethod("DrawChart", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pc, new object[] { g });
+            });
             int y = (int)typeof(PerfChart).GetMethod("CalcViewableVerticalPosition", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pc, new object[] { 90m });
             Assert.InRange(y, 0, 87);
         }
