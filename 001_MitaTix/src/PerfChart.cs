@@ -1523,9 +1523,9 @@ namespace MitaTix
                             Monitor.Enter(drawvaluesalarm);
                             try
                             {
-                                // Index 0, unless cleared, holds the last in-alarm sample. Marking it, and
-                                // back-filling any waiting entries, keeps the highlight up to the
-                                // crossing before the false flag for this sample is pushed.
+                                // Index 0, unless cleared, holds the last in-alarm sample. Marking
+                                // it, and back-filling any waiting entries, keeps the highlight up to
+                                // the crossing before the false flag for this sample is pushed.
                                 if (drawvaluesalarm.Count > 0) drawvaluesalarm[0] = true;
 
                                 for (int i = 0; i < drawvaluesalarmwaiting; i++)
